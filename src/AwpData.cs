@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// Shop data for the AWP: fixed key and price, and a lock state persisted in PlayerPrefs.
+/// Shop data for the AWP: fixed key and price, and an acquire state persisted in PlayerPrefs.
 /// </summary>
 public class AwpData : MonoBehaviour, IGunData
 {
@@ -44,8 +44,8 @@ public class AwpData : MonoBehaviour, IGunData
     public Enums.GunState State
     {
         get {
-            // Defaults to Lock when no state has been stored yet.
-            return (Enums.GunState)PlayerPrefs.GetInt("STATE_AWP", (int)Enums.GunState.Lock);
+            // Defaults to Acquire when no state has been stored yet.
+            return (Enums.GunState)PlayerPrefs.GetInt("STATE_AWP", (int)Enums.GunState.Acquire);
         }
 
         private set {

@@ -42,8 +42,8 @@ public class CheytacData : MonoBehaviour, IGunData {
     /// </summary>
     public Enums.GunState State
     {
-        // Saved under "STATE_CHEYTAC"; with no saved value the rifle reads as Sealed.
-        get { return (Enums.GunState)PlayerPrefs.GetInt("STATE_CHEYTAC", (int)Enums.GunState.Sealed); }
+        // Saved under "STATE_CHEYTAC"; with no saved value the rifle reads as Acquire.
+        get { return (Enums.GunState)PlayerPrefs.GetInt("STATE_CHEYTAC", (int)Enums.GunState.Acquire); }
         // Only ChangeState writes this; PlayerPrefs keeps the value in memory until it is saved or
         // the app quits.
         private set { PlayerPrefs.SetInt("STATE_CHEYTAC", (int)value); }

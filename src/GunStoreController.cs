@@ -31,7 +31,7 @@ public class GunStoreController : MonoBehaviour
             
         // Not an else-if chain: a locked-out purchase shows the warning and then the branches
         // below are checked too.
-        if (ApplicationController.SafeMoney < gun.Price && gun.State == Enums.GunState.Unlocked)
+        if (ApplicationController.SafeMoney < gun.Price && gun.State == Enums.GunState.Acquire)
         {
             //Not enought money
             ModalDialogDetails details = new ModalDialogDetails();
@@ -65,7 +65,7 @@ public class GunStoreController : MonoBehaviour
             ModalDialog.Instance.ShowDialog(details);
 
         }
-        else if (ApplicationController.SafeMoney >= gun.Price && gun.State == Enums.GunState.Unlocked)
+        else if (ApplicationController.SafeMoney >= gun.Price && gun.State == Enums.GunState.Acquire)
         {
             //Buy and equip gun
             ModalDialogDetails details = new ModalDialogDetails();

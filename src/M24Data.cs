@@ -44,9 +44,9 @@ public class M24Data : MonoBehaviour, IGunData
     /// </summary>
     public Enums.GunState State
     {
-        // Saved under "STATE_M24"; with no saved value this rifle reads as Selected, unlike the
-        // others, which default to Sealed.
-        get { return (Enums.GunState)PlayerPrefs.GetInt("STATE_M24", (int)Enums.GunState.Selected); }
+        // Saved under "STATE_M24"; with no saved value this rifle reads as Acquired, unlike the
+        // others, which default to Acquire.
+        get { return (Enums.GunState)PlayerPrefs.GetInt("STATE_M24", (int)Enums.GunState.Acquired); }
         // Only ChangeState writes this; PlayerPrefs keeps the value in memory until it is saved or
         // the app quits.
         private set { PlayerPrefs.SetInt("STATE_M24", (int)value); }
