@@ -209,7 +209,7 @@ public class Host
         {
             string mask = camera.cullingMask == -1 ? "everything"
                 : string.Join("+", Enumerable.Range(0, 32).Where(l => (camera.cullingMask & (1 << l)) != 0).Select(LayerMask.LayerToName));
-            parts.Add(Format("camera {0} fov {1:0.0} shows {2}", camera.enabled ? "on" : "off", camera.fieldOfView, mask));
+            parts.Add(Format("camera {0} fov {1:0.0} shows {2} at {3}", camera.enabled ? "on" : "off", camera.fieldOfView, mask, camera.transform.position));
         }
         if (gameObject.GetComponent<MoveController>() != null || gameObject.GetComponent<Enemy>() != null)
         {

@@ -39,7 +39,7 @@ namespace UnityEngine
 
         public override string ToString()
         {
-            return string.Format(CultureInfo.InvariantCulture, "({0:F1}, {1:F1})", x, y);
+            return "(" + Mathf.Format(x) + ", " + Mathf.Format(y) + ")";
         }
     }
 
@@ -93,7 +93,7 @@ namespace UnityEngine
 
         public override string ToString()
         {
-            return string.Format(CultureInfo.InvariantCulture, "({0:F1}, {1:F1}, {2:F1})", x, y, z);
+            return "(" + Mathf.Format(x) + ", " + Mathf.Format(y) + ", " + Mathf.Format(z) + ")";
         }
     }
 
@@ -237,6 +237,14 @@ namespace UnityEngine
         public static float Clamp(float value, float min, float max)
         {
             return value < min ? min : value > max ? max : value;
+        }
+
+        /// <summary>
+        /// One decimal, as vectors print, with no minus on a zero.
+        /// </summary>
+        internal static string Format(float f)
+        {
+            return (Math.Round(f, 1) + 0.0).ToString("F1", CultureInfo.InvariantCulture);
         }
 
         /// <summary>
