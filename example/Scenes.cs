@@ -30,7 +30,6 @@ public static class Scenes
         ApplicationController application = new GameObject("ApplicationController").AddComponent<ApplicationController>();
         application.UICamera = Make<Camera>("UICamera", application.transform);
         application.loadWindow = Panel("LoadWindow", Canvas("LoadCanvas", application.transform).transform);
-        Label("Loading", application.loadWindow.transform, "Loading...");
     }
 
     private static void BuildMainMenu()
@@ -161,7 +160,6 @@ public static class Scenes
         Button pause = Rect(Button("Pause", gameScreen, null), 0.5f, 1f, 0f, -60f, 80f);
         Radar radar = Rect(Make<Radar>("Radar", gameScreen), 1f, 1f, -120f, -120f, 200f);
         Animator scopePanel = Panel("Scope-Panel", hud.transform);
-        Make<Image>("Scope", scopePanel.transform);
         Slider zoom = Rect(Make<Slider>("Zoom", scopePanel.transform), 0.5f, 0.5f, 500f, 0f, 60f);
         zoom.minValue = 1f;
         zoom.value = 1f;

@@ -34,9 +34,6 @@ namespace UnityEngine
         public static Vector2 operator *(Vector2 a, float d) { return new Vector2(a.x * d, a.y * d); }
         public static Vector2 operator /(Vector2 a, float d) { return new Vector2(a.x / d, a.y / d); }
 
-        public static implicit operator Vector2(Vector3 v) { return new Vector2(v.x, v.y); }
-        public static implicit operator Vector3(Vector2 v) { return new Vector3(v.x, v.y, 0f); }
-
         public override string ToString()
         {
             return "(" + Mathf.Format(x) + ", " + Mathf.Format(y) + ")";
@@ -119,14 +116,6 @@ namespace UnityEngine
             float half = angle * Mathf.Deg2Rad * 0.5f;
             Vector3 v = axis.normalized * (float)Math.Sin(half);
             return new Quaternion(v.x, v.y, v.z, (float)Math.Cos(half));
-        }
-
-        /// <summary>
-        /// Rotates z, then x, then y, as Unity does.
-        /// </summary>
-        public static Quaternion Euler(float x, float y, float z)
-        {
-            return AngleAxis(y, Vector3.up) * AngleAxis(x, new Vector3(1f, 0f, 0f)) * AngleAxis(z, Vector3.forward);
         }
 
         public static Quaternion Inverse(Quaternion q)

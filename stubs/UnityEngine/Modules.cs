@@ -63,7 +63,6 @@ namespace UnityEngine
     public struct RaycastHit
     {
         public Collider collider;
-        public float distance;
     }
 
     public static class Physics
@@ -97,7 +96,7 @@ namespace UnityEngine
                 if (distance >= 0f && distance <= maxDistance)
                 {
                     maxDistance = distance;
-                    hitInfo = new RaycastHit { collider = sphere, distance = distance };
+                    hitInfo = new RaycastHit { collider = sphere };
                 }
             }
             return hitInfo.collider != null;
@@ -244,7 +243,6 @@ namespace UnityEngine
 
     public enum WrapMode
     {
-        Default = 0,
         Once = 1,
         Loop = 2
     }
@@ -392,7 +390,6 @@ namespace UnityEngine
 
     public enum KeyCode
     {
-        None = 0,
         Escape = 27
     }
 

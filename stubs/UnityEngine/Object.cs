@@ -58,11 +58,6 @@ namespace UnityEngine
             return _instanceId;
         }
 
-        public override string ToString()
-        {
-            return name;
-        }
-
         /// <summary>
         /// The first component of that type on an active object, or null.
         /// </summary>
