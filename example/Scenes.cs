@@ -15,8 +15,6 @@ public static class Scenes
 
     public static void Register()
     {
-        LayerMask.SetLayerName(0, "Default");
-        LayerMask.SetLayerName(5, "UI");
         LayerMask.SetLayerName(8, "Enemy");
         LayerMask.SetLayerName(9, "Gun");
         LayerMask.SetLayerName(10, "Hidden");
