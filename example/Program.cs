@@ -1,7 +1,9 @@
 using System;
+using UnityEngine;
 
 /// <summary>
-/// Starts the game and reads a player's commands, one a line, until the input ends or the game quits.
+/// Starts the game and reads a player's commands, one a line, until the input ends or the game quits,
+/// then saves the player's preferences as Unity does on quitting.
 /// </summary>
 public static class Program
 {
@@ -13,5 +15,6 @@ public static class Program
         {
             host.Run(line);
         }
+        PlayerPrefs.Save();
     }
 }

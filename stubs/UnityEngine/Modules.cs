@@ -2,6 +2,7 @@
 // and the device, each as plain as the game's scripts allow.
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 
 namespace UnityEngine
@@ -348,9 +349,39 @@ namespace UnityEngine
     /// <summary>
     /// Kept in memory for the run.
     /// </summary>
+    /// <summary>
+    /// Values kept between runs in the text file "prefs" in the program's folder, one a line:
+    /// type (i, f or s), key and value, split by tabs.
+    /// </summary>
     public static class PlayerPrefs
     {
-        private static readonly Dictionary<string, object> _values = new Dictionary<string, object>();
+        private static readonly string _path = System.IO.Path.Combine(AppContext.BaseDirectory, "prefs");
+        private static readonly Dictionary<string, object> _values = Load();
+
+        private static Dictionary<string, object> Load()
+        {
+            Dictionary<string, object> values = new Dictionary<string, object>();
+            if (!System.IO.File.Exists(_path))
+            {
+                return values;
+            }
+            foreach (string line in System.IO.File.ReadAllLines(_path))
+            {
+                string[] parts = line.Split('\t', 3);
+                CultureInfo culture = CultureInfo.InvariantCulture;
+                values[parts[1]] = parts[0] == "i" ? int.Parse(parts[2], culture) : parts[0] == "f" ? float.Parse(parts[2], culture) : (object)parts[2];
+            }
+            return values;
+        }
+
+        /// <summary>
+        /// Writes every value to the file, as Unity does when the application quits.
+        /// </summary>
+        public static void Save()
+        {
+            System.IO.File.WriteAllLines(_path, _values.Select(pair => string.Format(CultureInfo.InvariantCulture, "{0}\t{1}\t{2}",
+                pair.Value is int ? "i" : pair.Value is float ? "f" : "s", pair.Key, pair.Value)));
+        }
 
         public static int GetInt(string key, int defaultValue = 0)
         {
