@@ -347,9 +347,6 @@ namespace UnityEngine
     }
 
     /// <summary>
-    /// Kept in memory for the run.
-    /// </summary>
-    /// <summary>
     /// Values kept between runs in the text file "prefs" in the program's folder, one a line:
     /// type (i, f or s), key and value, split by tabs.
     /// </summary>
@@ -361,6 +358,7 @@ namespace UnityEngine
         private static Dictionary<string, object> Load()
         {
             Dictionary<string, object> values = new Dictionary<string, object>();
+            CultureInfo culture = CultureInfo.InvariantCulture;
             if (!System.IO.File.Exists(_path))
             {
                 return values;
@@ -368,7 +366,6 @@ namespace UnityEngine
             foreach (string line in System.IO.File.ReadAllLines(_path))
             {
                 string[] parts = line.Split('\t', 3);
-                CultureInfo culture = CultureInfo.InvariantCulture;
                 values[parts[1]] = parts[0] == "i" ? int.Parse(parts[2], culture) : parts[0] == "f" ? float.Parse(parts[2], culture) : (object)parts[2];
             }
             return values;
