@@ -351,13 +351,10 @@ public class ApplicationController : MonoBehaviour
 		loadWindow.SetBool(_openParameterId, true);
 		
 		bool openStateReached = false;
-		// Exits as soon as either flag turns true. A false open flag on the first check also ends
-		// the loop, and then the state stays at Reset, so SceneReset starts another coroutine on
-		// the next frame.
-		bool wantToOpen = false;
+		bool wantToOpen = true;
 
 		//Wait until we hit the open state and then finish
-		while ( !openStateReached && !wantToOpen )
+		while ( !openStateReached && wantToOpen )
 		{
 			// The state name is only checked outside a transition, so a blend that is only halfway
 			// into "Open" does not count as reached.
@@ -515,9 +512,12 @@ public class ApplicationController : MonoBehaviour
 	private void ScenePreload()
     {
 		
-		// Called once only, because the state changes on the next line; a second call would start
-		// a second load.
+		// Called once only, because the state changes to Load below; a second call would start a
+		// second load.
 		_sceneLoadTask = SceneManager.LoadSceneAsync (_nextSceneName);
+		// From here on the scene counts as current; SwitchScene with this name is now ignored, and
+		// a switch to another scene while this one loads is kept for SceneRun.
+		_currentSceneName = _nextSceneName;
 		_sceneState = SceneState.Load;
 		
     }
@@ -580,9 +580,6 @@ public class ApplicationController : MonoBehaviour
 		// Any interstitial still pending is dropped once a scene is ready, so an ad never shows
 		// over a fresh scene.
 		AdMob_Manager.Instance.CancelInterstitial ();
-
-		// From here on the scene counts as current; SwitchScene with this name is now ignored.
-		_currentSceneName = _nextSceneName;
 
 		_sceneState = SceneState.Ready;
 

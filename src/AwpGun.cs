@@ -147,8 +147,8 @@ public class AwpGun : MonoBehaviour, IGun
             // its slider.
             ZoomIn();
         } else {
-            // Leaving the scope snaps straight back to 60 instead of the value read in Awake.
-            playerCamera.fieldOfView = 60.0f;
+            // Leaving the scope snaps straight back to the value read in Awake.
+            playerCamera.fieldOfView = _fieldOfView;
         }
     }
 
@@ -156,9 +156,6 @@ public class AwpGun : MonoBehaviour, IGun
     {
         if (_gunState == GunState.Idle) {
 
-            // The round is taken before checking; firing on an empty magazine triggers a reload
-            // instead of a shot.
-            _currentCage--;
             if (_currentCage < 0) {
                 _currentCage = 0;
             }
@@ -170,9 +167,9 @@ public class AwpGun : MonoBehaviour, IGun
             
             } else if (_currentCage == 0 && ammo != 0) {
                 
-                // Reserve drops by a full magazine even if less remains, so it can go negative.
-                ammo -= cage;
-                _currentCage = cage;
+                // Reserve drops by a full magazine, or to 0 when less remains.
+                _currentCage = Mathf.Min(cage, ammo);
+                ammo -= _currentCage;
 
                 // Guns whose animator lacks a Reload parameter use the bolt animation as their
                 // reload.
@@ -193,6 +190,8 @@ public class AwpGun : MonoBehaviour, IGun
             
             } else if (_currentCage > 0 && ammo >= 0) {
 
+                // The round is taken by the shot itself, so the last one in the magazine fires too.
+                _currentCage--;
                 // Hit detection runs at the moment of firing, before the animation plays.
                 GameController.DetectedTarget();
 

@@ -264,7 +264,7 @@ public class BarrettGun : MonoBehaviour, IGun
         {
             // Snaps back at once: Update only lerps while aiming, so nothing would restore the
             // view otherwise.
-            playerCamera.fieldOfView = 60f;
+            playerCamera.fieldOfView = _fieldOfView;
         }
     }
 
@@ -277,10 +277,6 @@ public class BarrettGun : MonoBehaviour, IGun
         // clip chain has returned to Idle.
         if (_gunState == GunState.Idle)
         {
-            // The round is taken before the branches, so the press that brings the count to 0 goes
-            // to the reload branch and fires nothing.
-            _currentCage --;
-            // Keeps the count at 0 when presses keep coming with an empty cage.
             if (_currentCage < 0)
             {
                 _currentCage = 0;
@@ -295,9 +291,9 @@ public class BarrettGun : MonoBehaviour, IGun
 
             else if (_currentCage == 0 && ammo != 0)
             {
-                // A full cage is taken from the spare ammo whatever is left in it.
-                ammo -= cage;
-                _currentCage = cage;
+                // A full cage is taken from the spare ammo, or all of it when less is left.
+                _currentCage = Mathf.Min(cage, ammo);
+                ammo -= _currentCage;
                 // SingleOrDefault gives null when the controller has no "Reload" parameter and
                 // throws if it has more than one.
                 var reload = anim.parameters.SingleOrDefault(p => p.name == "Reload");
@@ -321,6 +317,8 @@ public class BarrettGun : MonoBehaviour, IGun
 
             else if (_currentCage > 0 && ammo >= 0)
             {
+                // The round is taken by the shot itself, so the last one in the cage fires too.
+                _currentCage--;
                 // The hit check runs on the press itself, before the shoot clip plays.
                 GameController.DetectedTarget();
                 anim.SetBool("Shoot", true);

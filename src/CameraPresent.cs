@@ -31,8 +31,9 @@ public class CameraPresent : MonoBehaviour
         // Bullet must be set before this call. The camera sits 0.02 behind and 0.04 above it.
         transform.position = Bullet.position + (-Bullet.forward * 0.02f) + Bullet.transform.up * 0.04f;
         _otherCameras = new List<Camera>(FindObjectsOfType(typeof (Camera)) as Camera[]);
-        // The list still holds this camera itself, so DeactivateCamera must disable _currentCamera
-        // after its loop re-enables the list.
+        // Only the cameras that are on now are listed, so DeactivateCamera turns on none that was
+        // off before.
+        _otherCameras.RemoveAll(c => !c.enabled);
         _otherCameras.Remove(_mainCamera);
 
         _mainCamera.enabled = false;
@@ -60,7 +61,7 @@ public class CameraPresent : MonoBehaviour
         {
             cam.enabled = true;
         }
-        // This runs after the loop, because the loop has just re-enabled this camera.
+        // This runs after the loop, because the loop re-enables this camera if it was listed.
         _currentCamera.enabled = false;
         _currentCamera = null;
         _otherCameras = null;

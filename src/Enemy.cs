@@ -215,9 +215,11 @@ public class Enemy : MonoBehaviour
 
     private void ReloadEnemy()
     {
-        // Started every frame until ReloadDelay switches state; each start refills ammo and
-        // restarts the animation.
-        StartCoroutine(ReloadDelay());
+        // Started once: ReloadDelay refills the ammo at its start, and switches the state back to
+        // Idle when the animation ends.
+        if (_ammo <= 0) {
+            StartCoroutine(ReloadDelay());
+        }
     }
 
 

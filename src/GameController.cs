@@ -62,6 +62,7 @@ public class GameController : MonoBehaviour
 
     private bool _alarm;
     private bool _pause;
+    private bool _outOfAmmo;
 
     /// <summary>
     /// Counts pooled enemies that are active in the hierarchy, including ones that are disabled but
@@ -302,6 +303,8 @@ public class GameController : MonoBehaviour
     private void OutOfAmmo()
     {
 
+        _outOfAmmo = true;
+
         Alarm();
 
         //Level failed!!!
@@ -451,9 +454,8 @@ public class GameController : MonoBehaviour
 			Time.timeScale = 1;
         
 
-        // Runs every frame while out of ammo, so OutOfAmmo starts a new delayed screen switch each
-        // frame.
-        if(GunController.Gun.CurrentCage <= 0 && GunController.Gun.Ammo <= 0)
+        // Runs once, on the first frame out of ammo.
+        if(!_outOfAmmo && GunController.Gun.CurrentCage <= 0 && GunController.Gun.Ammo <= 0)
             OutOfAmmo();
 
     }

@@ -55,7 +55,7 @@ public class InputController : MonoBehaviour
         _inputController = this;
     }
 
-    void OnDestory()
+    void OnDestroy()
     {
         if (_inputController != null) {
             _inputController = null;

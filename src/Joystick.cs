@@ -32,7 +32,8 @@ public class Joystick : MonoBehaviour, IDragHandler, IPointerUpHandler, IPointer
     void Awake()
     {
         _joystick = this;
-        _background = GetComponentInParent<Image>();
+        // Searched from the parent up, as the stick's own Image would be found first.
+        _background = transform.parent.GetComponentInParent<Image>();
         _stick = transform.GetComponent<Image>(); 
     }
 

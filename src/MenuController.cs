@@ -209,9 +209,8 @@ public class MenuController : MonoBehaviour
             _updateDelegates[(int)_panelState]();
         }
 
-        // GetKey fires every frame the key is held; repeated calls are harmless because
-        // SwitchPanel ignores the current panel name.
-        if (Input.GetKey(KeyCode.Escape)) {
+        // GetKeyDown fires once a press, however long the key is held.
+        if (Input.GetKeyDown(KeyCode.Escape)) {
             ResetBackscreenBanner();
             OpenPanel("PreClosePanel");
         }

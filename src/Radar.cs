@@ -25,7 +25,7 @@ public class Radar : MonoBehaviour
 
     /// <summary>
     /// Blips and EnemyTransforms pair by index, so Blips needs at least as many entries. Enemies
-    /// inactive at Start get no Enemy reference and a hidden blip.
+    /// inactive at Start get a hidden blip.
     /// </summary>
     private void Initialize()
     {
@@ -37,10 +37,10 @@ public class Radar : MonoBehaviour
         }
         for (int i = 0; i < EnemyTransforms.Length; i++)
         {
+            _enemys[i] = EnemyTransforms[i].gameObject.GetComponent<Enemy>();
             if (EnemyTransforms[i].gameObject.activeInHierarchy)
             {
                 Blips[i].gameObject.SetActive(true);
-                _enemys[i] = EnemyTransforms[i].gameObject.GetComponent<Enemy>();
             }
         }
     }

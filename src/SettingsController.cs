@@ -35,7 +35,7 @@ public class SettingsController : MonoBehaviour
         UpdateSettings();
     }
 
-    void OnDestory()
+    void OnDestroy()
     {
         if (_settingsController != null) {
             _settingsController = null;

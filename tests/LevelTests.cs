@@ -35,7 +35,9 @@ public class LevelTests
     [Fact]
     public void DragTurnsTheViewByTheSensitivityAndHoldsPitchWithin60()
     {
-        Play play = StartLevel().Do(Play.Right, "wait 1", "release", "wait 0.5");
+        Play play = StartLevel().Do(Play.Right, "wait 1");
+        Assert.Equal("(100.0, 0.0)", Play.Find<Image>("Stick").rectTransform.anchoredPosition.ToString());
+        play.Do("release", "wait 0.5");
         Transform player = Play.Find<Transform>("Player");
         Assert.Equal(30f, player.rotation.eulerAngles.y, 2);
 
@@ -85,7 +87,19 @@ public class LevelTests
         }
         Assert.Equal("1/20", Play.Find<Text>("Ammo").text);
         play.Do("click Fire", "wait 0.1");
+        Assert.Equal("Shoot", gun.currentState);
+        Assert.Equal("0/20", Play.Find<Text>("Ammo").text);
+        play.Do("wait 2.1", "click Fire", "wait 0.1");
         Assert.Equal("10/10", Play.Find<Text>("Ammo").text);
+
+        Play.Find<M24Gun>("M24").ammo = 5;
+        play.Do("wait 2.1");
+        for (int shot = 1; shot <= 10; shot++)
+        {
+            play.Do("click Fire", "wait 2.2");
+        }
+        play.Do("click Fire", "wait 0.1");
+        Assert.Equal("5/0", Play.Find<Text>("Ammo").text);
     }
 
     [Fact]
@@ -151,16 +165,16 @@ public class LevelTests
     public void SpendingAllAmmoEndsOnTheOutOfAmmoScreen()
     {
         Play play = StartLevel().Do(Play.Up, "wait 1", "release");
-        for (int press = 1; press < 30; press++)
+        for (int press = 1; press < 32; press++)
         {
             play.Do("click Fire", "wait 2.2");
         }
         play.Do("click Fire", "wait 0.1");
-        Assert.Contains("Ammo is null!", play.Output);
         Assert.Equal("0/0", Play.Find<Text>("Ammo").text);
 
         play.Do("wait 1");
         Assert.True(Play.IsActive("OutOfAmmo-Screen"));
+        Assert.Contains(Play.Find<Enemy>("Enemy1").anim.playing, new[] { "Walk (gun down)", "Idle 2 (gun down)" });
     }
 
     [Fact]

@@ -18,11 +18,14 @@ public class MenuTests
         Assert.True(Play.IsActive("LoadWindow"));
         Assert.True(Handheld.activityIndicatorSpinning);
 
-        play.Do("wait 2");
+        play.Do("wait 1");
         Assert.False(Play.IsActive("LoadWindow"));
         Assert.False(Handheld.activityIndicatorSpinning);
         Assert.True(Play.IsActive("MainPanel"));
         Assert.True(AdMob_Manager.Instance.IntIsReady);
+
+        play.Do("click Play", "wait 1");
+        Assert.True(Play.IsActive("Game-Screen"));
     }
 
     [Fact]

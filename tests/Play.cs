@@ -15,8 +15,8 @@ public class Play
 {
     public const string Right = "drag 1280 150";
     public const string Left = "drag 880 150";
-    public const string Up = "drag 1080 250";
-    public const string Down = "drag 1080 50";
+    public const string Up = "drag 1080 300";
+    public const string Down = "drag 1080 0";
 
     private readonly StringWriter _output = new StringWriter();
 

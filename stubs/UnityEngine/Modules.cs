@@ -425,7 +425,7 @@ namespace UnityEngine
     {
         internal static readonly HashSet<KeyCode> held = new HashSet<KeyCode>();
 
-        public static bool GetKey(KeyCode key)
+        public static bool GetKeyDown(KeyCode key)
         {
             return held.Contains(key);
         }
