@@ -156,11 +156,6 @@ public class AwpGun : MonoBehaviour, IGun
     {
         if (_gunState == GunState.Idle) {
 
-            if (_currentCage < 0) {
-                _currentCage = 0;
-            }
-            
-
             if (_currentCage <= 0 && ammo == 0) {
                 
                 print("Ammo is null!");

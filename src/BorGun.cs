@@ -276,11 +276,6 @@ public class BorGun : MonoBehaviour, IGun
         // clip chain has returned to Idle.
         if (_gunState == GunState.Idle)
         {
-            if (_currentCage < 0)
-            {
-                _currentCage = 0;
-            }
-
             // Cage and spare ammo both empty: only a console message, state stays Idle.
             if (_currentCage <= 0 && ammo == 0)
             {

@@ -277,11 +277,6 @@ public class M24Gun : MonoBehaviour, IGun
         // clip chain has returned to Idle.
         if (_gunState == GunState.Idle)
         {
-            if (_currentCage < 0)
-            {
-                _currentCage = 0;
-            }
-
             // Cage and spare ammo both empty: only a console message, state stays Idle.
             if (_currentCage <= 0 && ammo == 0)
             {
