@@ -70,12 +70,12 @@ public class ApplicationController : MonoBehaviour
 
 		// Falls back to "M24" when nothing is saved, so GameController must register a gun with
 		// that key or its dictionary lookup throws.
-		get { return PlayerPrefs.GetString("CURRENT_GUN", "M24"); } 
+		get { return PlayerPrefs.GetString(Consts.currentGunKey, Consts.gun); } 
 		
 		private set { 
 			
 			print("CurrentGun " + value);
-			PlayerPrefs.SetString("CURRENT_GUN", value); 
+			PlayerPrefs.SetString(Consts.currentGunKey, value); 
 		
 		} 
 	
@@ -88,13 +88,13 @@ public class ApplicationController : MonoBehaviour
 	public static float SafeSensitivity
 	{
 		
-		get { return PlayerPrefs.GetFloat("SENSITIVITY", 0.8f); } 
+		get { return PlayerPrefs.GetFloat(Consts.sensitivityKey, Consts.sensitivity); } 
 		
 		private set
 		{ 
 			
 			print("Sensitivity " + value);
-			PlayerPrefs.SetFloat("SENSITIVITY", value);
+			PlayerPrefs.SetFloat(Consts.sensitivityKey, value);
 		
 		} 
 		
@@ -107,12 +107,12 @@ public class ApplicationController : MonoBehaviour
 	public static int SafeMoney
 	{
 		
-		get { return PlayerPrefs.GetInt("MONEY", 0); } 
+		get { return PlayerPrefs.GetInt(Consts.moneyKey, Consts.money); } 
 		
 		private set {
 			
 			print("Money " + value);
-			PlayerPrefs.SetInt("MONEY", value); 
+			PlayerPrefs.SetInt(Consts.moneyKey, value); 
 		
 		} 
 		
@@ -125,12 +125,12 @@ public class ApplicationController : MonoBehaviour
 	public static Enums.Handed SafeHanded
 	{
 		
-		get { return (Enums.Handed)PlayerPrefs.GetInt("HANDED", (int)Enums.Handed.Right); } 
+		get { return (Enums.Handed)PlayerPrefs.GetInt(Consts.handedKey, (int)Consts.handed); } 
 		
 		private set { 
 			
 			print("Handed " + value);
-			PlayerPrefs.SetInt("HANDED", (int)value); 
+			PlayerPrefs.SetInt(Consts.handedKey, (int)value); 
 		
 		} 
 		
@@ -145,12 +145,12 @@ public class ApplicationController : MonoBehaviour
 		
 		// -1 means no level finished yet, so level 0 still passes the "SafeLastLevel <= Level"
 		// check on its first win.
-		get { return PlayerPrefs.GetInt("LAST_LEVEL", -1); }
+		get { return PlayerPrefs.GetInt(Consts.lastlevelKey, Consts.lastLevel); }
 		
 		private set {
 
 			print("LastLevel " + value);
-			PlayerPrefs.SetInt("LAST_LEVEL", value);
+			PlayerPrefs.SetInt(Consts.lastlevelKey, value);
 		
 		}
 		
@@ -233,7 +233,7 @@ public class ApplicationController : MonoBehaviour
 	public static void More()
 	{
 		
-		Application.OpenURL ("https://play.google.com/store/apps/developer?id=Example+Studio");
+		Application.OpenURL (Consts.moreUrl);
 		
 	}
 
@@ -270,14 +270,14 @@ public class ApplicationController : MonoBehaviour
 	{
 
 		// Level states are stored under "LEVEL_<n>", e.g. "LEVEL_3", and default to 0 when unset.
-		int levelState_ = PlayerPrefs.GetInt("LEVEL_" + level.ToString (), 0);
+		int levelState_ = PlayerPrefs.GetInt(Consts.levelSufix + level.ToString (), 0);
 		
 		// Only upgrades are written: a worse result on replay never overwrites a better stored
 		// state.
 		if(levelState_ < (int)levelState)
 		{
 			print("LevelState " + levelState);
-			PlayerPrefs.SetInt("LEVEL_" + level.ToString (), (int)levelState);
+			PlayerPrefs.SetInt(Consts.levelSufix + level.ToString (), (int)levelState);
 			
 		}
 
@@ -291,7 +291,7 @@ public class ApplicationController : MonoBehaviour
 	public static Enums.LevelState GetLevelState(string levelKey)
 	{
 
-		return (Enums.LevelState)PlayerPrefs.GetInt (levelKey, (int)Enums.LevelState.Unfinished);
+		return (Enums.LevelState)PlayerPrefs.GetInt (levelKey, (int)Consts.levelState);
 
 	}
 

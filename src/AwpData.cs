@@ -19,14 +19,14 @@ public class AwpData : MonoBehaviour, IGunData
     public string Key
     {
         get {
-            return "AWP";
+            return Consts.awpKey;
         }
     }
 
     public int Price
     {
         get {
-            return 1000;
+            return Consts.awpPrice;
         }
     }
 
@@ -45,13 +45,13 @@ public class AwpData : MonoBehaviour, IGunData
     {
         get {
             // Defaults to Acquire when no state has been stored yet.
-            return (Enums.GunState)PlayerPrefs.GetInt("STATE_AWP", (int)Enums.GunState.Acquire);
+            return (Enums.GunState)PlayerPrefs.GetInt(Consts.stateAwpKey, (int)Consts.awpState);
         }
 
         private set {
             // Written immediately to PlayerPrefs; saving to disk happens whenever PlayerPrefs is
             // flushed.
-            PlayerPrefs.SetInt("STATE_AWP", (int)value);
+            PlayerPrefs.SetInt(Consts.stateAwpKey, (int)value);
         }
     }
 

@@ -21,7 +21,7 @@ public class AwpGun : MonoBehaviour, IGun
     public string Key
     {
         get {
-            return "AWP";
+            return Consts.awpKey;
         }
     }
 

@@ -19,14 +19,14 @@ public class BarrettData : MonoBehaviour, IGunData
     public string Key
     {
         get {
-            return "BARRETT";
+            return Consts.barrettKey;
         }
     }
 
     public int Price
     {
         get {
-            return 6000;
+            return Consts.barrettPrice;
         }
     }
 
@@ -45,13 +45,13 @@ public class BarrettData : MonoBehaviour, IGunData
     {
         get {
             // Defaults to Acquire when no state has been stored yet.
-            return (Enums.GunState)PlayerPrefs.GetInt("STATE_BARRETT", (int)Enums.GunState.Acquire);
+            return (Enums.GunState)PlayerPrefs.GetInt(Consts.stateBarrettKey, (int)Consts.barrettState);
         }
 
         private set {
             // The key must stay unique per gun, since every gun stores its state in the same
             // PlayerPrefs.
-            PlayerPrefs.SetInt("STATE_BARRETT", (int)value);
+            PlayerPrefs.SetInt(Consts.stateBarrettKey, (int)value);
         }
     }
 

@@ -159,7 +159,7 @@ public class BarrettGun : MonoBehaviour, IGun
     /// </summary>
     public string Key
     {
-        get { return "BARRETT"; }
+        get { return Consts.barrettKey; }
     }
     
     /// <summary>

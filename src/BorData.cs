@@ -17,7 +17,7 @@ public class BorData : MonoBehaviour , IGunData {
     /// </summary>
     public string Key
     {
-        get { return "BOR"; }
+        get { return Consts.borKey; }
     }
 
     /// <summary>
@@ -25,7 +25,7 @@ public class BorData : MonoBehaviour , IGunData {
     /// </summary>
     public int Price
     {
-        get { return 3000; }
+        get { return Consts.borPrice; }
     }
 
     /// <summary>
@@ -43,10 +43,10 @@ public class BorData : MonoBehaviour , IGunData {
     public Enums.GunState State
     {
         // Saved under "STATE_BOR"; with no saved value the rifle reads as Acquire.
-        get { return (Enums.GunState)PlayerPrefs.GetInt("STATE_BOR", (int)Enums.GunState.Acquire); }
+        get { return (Enums.GunState)PlayerPrefs.GetInt(Consts.stateBorKey, (int)Consts.borState); }
         // Only ChangeState writes this; PlayerPrefs keeps the value in memory until it is saved or
         // the app quits.
-        private set { PlayerPrefs.SetInt("STATE_BOR", (int)value); }
+        private set { PlayerPrefs.SetInt(Consts.stateBorKey, (int)value); }
     }
 
     /// <summary>

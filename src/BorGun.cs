@@ -159,7 +159,7 @@ public class BorGun : MonoBehaviour, IGun
     /// </summary>
     public string Key
     {
-        get { return "BOR"; }
+        get { return Consts.borKey; }
     }
 
     /// <summary>

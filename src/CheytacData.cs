@@ -17,7 +17,7 @@ public class CheytacData : MonoBehaviour, IGunData {
     /// </summary>
     public string Key
     {
-        get { return "CHEYTAC"; }
+        get { return Consts.cheytacKey; }
     }
 
     /// <summary>
@@ -25,7 +25,7 @@ public class CheytacData : MonoBehaviour, IGunData {
     /// </summary>
     public int Price
     {
-        get { return 10000; }
+        get { return Consts.cheytacPrice; }
     }
 
     /// <summary>
@@ -43,10 +43,10 @@ public class CheytacData : MonoBehaviour, IGunData {
     public Enums.GunState State
     {
         // Saved under "STATE_CHEYTAC"; with no saved value the rifle reads as Acquire.
-        get { return (Enums.GunState)PlayerPrefs.GetInt("STATE_CHEYTAC", (int)Enums.GunState.Acquire); }
+        get { return (Enums.GunState)PlayerPrefs.GetInt(Consts.stateCheytacKey, (int)Consts.cheytacState); }
         // Only ChangeState writes this; PlayerPrefs keeps the value in memory until it is saved or
         // the app quits.
-        private set { PlayerPrefs.SetInt("STATE_CHEYTAC", (int)value); }
+        private set { PlayerPrefs.SetInt(Consts.stateCheytacKey, (int)value); }
     }
 
     /// <summary>

@@ -159,7 +159,7 @@ public class CheytacGun : MonoBehaviour, IGun
     /// </summary>
     public string Key
     {
-        get { return "CHEYTAC"; }
+        get { return Consts.cheytacKey; }
     }
 
     /// <summary>

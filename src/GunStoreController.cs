@@ -10,7 +10,7 @@ public class GunStoreController : MonoBehaviour
     /// <summary>
     /// Static, so the selected gun survives store reopenings; it starts at "M24".
     /// </summary>
-    private static string _key = "M24";
+    private static string _key = Consts.gun;
 
     private static List<IGunData> _gunsData;
     private static GunStoreController _gunStoreController;

@@ -8,9 +8,9 @@ public class LevelsController : MonoBehaviour
 {
     private static LevelsController _levelsController;
 
-    public GameObject[] levels = new GameObject [25];
+    public GameObject[] levels = new GameObject [Consts.levelCount];
 
-    private ILevelItem[] levelItems = new ILevelItem [25];
+    private ILevelItem[] levelItems = new ILevelItem [Consts.levelCount];
 
     public void Initialize()
     {
@@ -23,7 +23,7 @@ public class LevelsController : MonoBehaviour
     {
         _levelsController = this;
 
-        for (int i = 0; i < 25; i++) {
+        for (int i = 0; i < Consts.levelCount; i++) {
             levelItems[i] = levels[i].GetComponent<ILevelItem>();
         }
         // The GameObject array is dropped once the components are cached, so Initialize must only

@@ -18,7 +18,7 @@ public class M24Data : MonoBehaviour, IGunData
     /// </summary>
     public string Key
     {
-        get { return "M24"; }
+        get { return Consts.m24Key; }
     }
 
     /// <summary>
@@ -27,7 +27,7 @@ public class M24Data : MonoBehaviour, IGunData
     public int Price
     {
         // Price 0 goes with the default state below, so this rifle needs no purchase.
-        get { return 0; }
+        get { return Consts.m24Price; }
     }
 
     /// <summary>
@@ -46,10 +46,10 @@ public class M24Data : MonoBehaviour, IGunData
     {
         // Saved under "STATE_M24"; with no saved value this rifle reads as Acquired, unlike the
         // others, which default to Acquire.
-        get { return (Enums.GunState)PlayerPrefs.GetInt("STATE_M24", (int)Enums.GunState.Acquired); }
+        get { return (Enums.GunState)PlayerPrefs.GetInt(Consts.stateM24Key, (int)Consts.m24State); }
         // Only ChangeState writes this; PlayerPrefs keeps the value in memory until it is saved or
         // the app quits.
-        private set { PlayerPrefs.SetInt("STATE_M24", (int)value); }
+        private set { PlayerPrefs.SetInt(Consts.stateM24Key, (int)value); }
     }
 
     /// <summary>

@@ -159,7 +159,7 @@ public class M24Gun : MonoBehaviour, IGun
     /// </summary>
     public string Key
     {
-        get { return "M24"; }
+        get { return Consts.m24Key; }
     }
 
     /// <summary>

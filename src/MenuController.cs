@@ -61,7 +61,7 @@ public class MenuController : MonoBehaviour
         // With no saved level the game starts directly (showing the first-run interstitial at most
         // once, tracked by the "FirstAd" key); otherwise the first press opens the level list and
         // the second starts the level.
-        if (ApplicationController.SafeLastLevel == -1 && _currentPanelName != "LevelsPanel") {
+        if (ApplicationController.SafeLastLevel == Consts.lastLevel && _currentPanelName != "LevelsPanel") {
 
             if (AdMob_Manager.Instance.IntIsReady && PlayerPrefs.GetInt("FirstAd", -1) == -1) {
                 AdMob_Manager.Instance.ShowInterstitial();
@@ -69,9 +69,9 @@ public class MenuController : MonoBehaviour
             }
 
             LoadLevel();
-        } else if (ApplicationController.SafeLastLevel != -1 && _currentPanelName != "LevelsPanel") {
+        } else if (ApplicationController.SafeLastLevel != Consts.lastLevel && _currentPanelName != "LevelsPanel") {
             OpenPanel("LevelsPanel");
-        } else if (ApplicationController.SafeLastLevel != -1 && _currentPanelName == "LevelsPanel") {
+        } else if (ApplicationController.SafeLastLevel != Consts.lastLevel && _currentPanelName == "LevelsPanel") {
             LoadLevel();
         }
     }
@@ -133,7 +133,7 @@ public class MenuController : MonoBehaviour
 
     private void LoadLevel()
     {
-        ApplicationController.SwitchScene("Office_0");
+        ApplicationController.SwitchScene(Consts.Location);
     }
 
     private void CloseCurrent()

@@ -17,7 +17,7 @@ public class RewardController : MonoBehaviour
     /// </summary>
     public static void CalculateReward(out int money, out Enums.LevelState levelState)
     {
-        _rewardController._currentCountMoney += 200;
+        _rewardController._currentCountMoney += Consts.CompletingLevel;
         _rewardController._currentCountMoney += _rewardController.CalculateHealthReward();
         _rewardController._currentCountMoney += _rewardController.CalculateKillReward();
         
@@ -60,8 +60,8 @@ public class RewardController : MonoBehaviour
         float result = 100.0f - res;
         _percentHealth = (int)result;
         
-        if (_percentHealth >= 60) {
-            return 100;
+        if (_percentHealth >= Consts.Health) {
+            return Consts.WithSomePlusHealth;
         } else {
             return 0;
         }
@@ -84,11 +84,11 @@ public class RewardController : MonoBehaviour
 
         // Maximum is completion (200) plus health bonus (100) plus 100 per enemy, matching a run
         // with every kill a headshot.
-        result += 200;
-        result += 100;
+        result += Consts.CompletingLevel;
+        result += Consts.WithSomePlusHealth;
 
         for (int i = 0; i < GameController.EnemyCount; i++) {
-            result += 100;
+            result += Consts.Headshot;
         }
 
         return result;
