@@ -29,7 +29,7 @@ public class CameraPresent : MonoBehaviour
         _currentCamera = GetComponent<Camera>();
 
         // Bullet must be set before this call. The camera sits 0.02 behind and 0.04 above it.
-        transform.position = Bullet.position + (-Bullet.forward * 0.02f) + Bullet.transform.up * 0.04f;
+        transform.position = Bullet.position + (-Bullet.forward * 0.02f) + Bullet.up * 0.04f;
         _otherCameras = new List<Camera>(FindObjectsOfType(typeof (Camera)) as Camera[]);
         // Only the cameras that are on now are listed, so DeactivateCamera turns on none that was
         // off before.

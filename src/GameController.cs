@@ -113,9 +113,7 @@ public class GameController : MonoBehaviour
         Joystick.Reset();
 
         // Throws KeyNotFoundException if the saved gun key has no matching gun in the guns array.
-        _gameController._gun = _storeGuns[ApplicationController.SafeCurrentGun];
-        GunController.Initialize(_gameController._gun);
-        _gameController._gun = null;
+        GunController.Initialize(_storeGuns[ApplicationController.SafeCurrentGun]);
 
         // Level is the index into playerSpawnPoints, so there must be one spawn per level, e.g. 25
         // for levels 0..24.
@@ -135,7 +133,7 @@ public class GameController : MonoBehaviour
             _storeEnemys[i].transform.localPosition = _gameController._levelSpawns[i].transform.localPosition;
             _storeEnemys[i].wayPoints = _gameController._levelSpawns[i].wayPoints;
 
-            _storeEnemys[i].gameObject.GetComponent<Enemy>().enabled = true;
+            _storeEnemys[i].enabled = true;
             _storeEnemys[i].gameObject.SetActive(true);
 
         }
@@ -201,7 +199,7 @@ public class GameController : MonoBehaviour
 		
 		//Stay only active enemies object
 		_gameController.enemys 
-            = _storeEnemys.Where(enemy => { bool value = true; return enemy.enabled == value; }).ToArray();
+            = _storeEnemys.Where(enemy => enemy.enabled).ToArray();
 
 		if(_gameController.enemys.Length == 0)
 		{

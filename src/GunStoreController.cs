@@ -101,9 +101,7 @@ public class GunStoreController : MonoBehaviour
         string key = ApplicationController.SafeCurrentGun;
         // Gun sprites must be named exactly like the gun keys; Single throws if none or more than
         // one match.
-        Sprite icon = GunIcons.Single(g => g.name == key);
-
-        GunIcon.sprite = icon;
+        GunIcon.sprite = GunIcons.Single(g => g.name == key);
 
     }
 
