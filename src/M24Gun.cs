@@ -117,11 +117,11 @@ public class M24Gun : MonoBehaviour, IGun
     /// </summary>
     public string reloadClipName = "Reload";
 
+    private float _targetFieldOfView;
     /// <summary>
     /// Base field of view, read from the player camera in Awake; every zoom level is measured down
     /// from it.
     /// </summary>
-    private float _targetFieldOfView;
     private float _fieldOfView;
     /// <summary>
     /// Lerp rate per second in Update; at 60 frames per second each frame closes about 8/60,
@@ -139,7 +139,7 @@ public class M24Gun : MonoBehaviour, IGun
     /// </summary>
     private int _currentMultiplicity;
     /// <summary>
-    /// Rounds left in the loaded cage; set to cage in Awake and clamped at 0 in Shoot.
+    /// Rounds left in the loaded cage; set to cage in Awake and taken one a shot in Shoot.
     /// </summary>
     private int _currentCage;
 
