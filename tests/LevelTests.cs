@@ -5,7 +5,7 @@ using UnityEngine.UI;
 using Xunit;
 
 /// <summary>
-/// The level scene's jobs: the first level, started from the menu as a new player does.
+/// The level scene, from the first level, started from the menu as a new player does.
 /// </summary>
 public class LevelTests
 {

@@ -5,7 +5,7 @@ using UnityEngine.UI;
 using Xunit;
 
 /// <summary>
-/// The main menu's jobs, from the first load to quitting.
+/// The main menu, from the first load to quitting.
 /// </summary>
 public class MenuTests
 {
